@@ -1,0 +1,124 @@
+using System;
+using System.Drawing;
+using System.Linq.Expressions;
+using System.Windows;
+
+using SolvoMex.Net.Lglcd;
+using SolvoMex.Shared.Windows.Properties;
+
+namespace SolvoMex.Shared.Windows
+{
+    public class Control : DependencyObject, IDisposable
+    {
+        #region "Properties"
+        /// <summary>
+        /// Volatile, so a read of Disposing on another thread sees the latest write.
+        /// </summary>
+        private volatile bool m_Disposing;
+        /// <summary>
+        /// Inherits lets child elements take this font, width and height unless they set their own.
+        /// Width and height both start at 1.
+        /// </summary>
+        public static readonly Property<Font> FontProperty = (Property<Font>)(PropertyBase)new Property<ContentControl, Font>(
+            (c => c.Font),
+            new FrameworkPropertyMetadata(new Font("monospace", 12, System.Drawing.FontStyle.Bold), FrameworkPropertyMetadataOptions.Inherits)
+        ) { };
+        public static readonly Property<int> WidthProperty = (Property<int>)(PropertyBase)new Property<ContentControl, int>(
+            (c => c.Width),
+            new FrameworkPropertyMetadata((int)1, FrameworkPropertyMetadataOptions.Inherits)
+        ) { };
+        public static readonly Property<int> HeightProperty = (Property<int>)(PropertyBase)new Property<ContentControl, int>(
+            (c => c.Height),
+            new FrameworkPropertyMetadata((int)1, FrameworkPropertyMetadataOptions.Inherits)
+        ) { };
+        #endregion
+        #region "Accessors"
+        public Font Font
+        {
+            get
+            {
+                return FontProperty[this];
+            }
+            set
+            {
+                // The old font is freed before the new one is stored, so the caller hands
+                // ownership of the value to this control. Assigning the same instance again keeps
+                // it alive.
+                if (Font != null && Font != value)
+                {
+                    Font.Dispose();
+                }
+                FontProperty[this] = value;
+            }
+        }
+        public int Width
+        {
+            get
+            {
+                return WidthProperty[this];
+            }
+            set
+            {
+                WidthProperty[this] = value;
+            }
+        }
+        public int Height
+        {
+            get
+            {
+                return HeightProperty[this];
+            }
+            set
+            {
+                HeightProperty[this] = value;
+            }
+        }
+        public virtual DeviceTypes DeviceType
+        {
+            get
+            {
+                return 0;
+            }
+        }
+        public bool Disposing
+        {
+            get
+            {
+                return m_Disposing;
+            }
+            protected set
+            {
+                m_Disposing = value;
+            }
+        }
+        #endregion
+        #region "Dispose"
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+        protected virtual void Dispose(bool disposing)
+        {
+            // The flag is set before the font is freed, so readers see Disposing while teardown
+            // runs.
+            Disposing = true;
+            // Any failure while freeing the font is ignored, so Dispose always returns normally.
+            try
+            {
+                if (Font != null)
+                {
+                    Font.Dispose();
+                }
+            }
+            catch
+            {
+            }
+        }
+        ~Control()
+        {
+            Dispose(false);
+        }
+        #endregion
+    }
+}

@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Windows;
 
 using SolvoMex.Net.Lglcd;
-using SolvoMex.Shared.Windows.Properties;
 
 namespace SolvoMex.Shared.Windows
 {

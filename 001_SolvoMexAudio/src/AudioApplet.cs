@@ -146,6 +146,13 @@ namespace SolvoMex.Audio
             // fresh show.
             lock (SyncRoot)
             {
+                // A change that restarted the countdown while this hide waited for the lock wins:
+                // the screens step back when the new countdown ends.
+                if (m_HideTimer.Enabled)
+                {
+                    return;
+                }
+
                 (Applet.Devices as DefaultDeviceCollection).Qvga.ForegroundApplet = false;
                 (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.ForegroundApplet = false;
 
@@ -318,8 +325,8 @@ namespace SolvoMex.Audio
                 Applet.Disconnect();
             }
 
-            // Runs for both Dispose and the finalizer. Any failure here is swallowed so the rest
-            // of the teardown is still attempted.
+            // Runs for both Dispose and the finalizer. Any failure here is swallowed so Dispose
+            // returns normally; the drawing fields, null when Connect failed, are skipped.
             try
             {
                 if (m_HideTimer.Enabled)
@@ -332,12 +339,12 @@ namespace SolvoMex.Audio
                 m_BwFont.Dispose();
                 m_QvgaFont.Dispose();               
                 // The Graphics objects are disposed before the bitmaps they draw into.
-                m_QvgaGraphics.Dispose();
-                m_BwGraphics.Dispose();
+                m_QvgaGraphics?.Dispose();
+                m_BwGraphics?.Dispose();
                 m_AudioDevice.AudioEndpointVolume.Dispose();
                 Applet.Dispose();
-                m_BwImage.Dispose();
-                m_QvgaImage.Dispose();
+                m_BwImage?.Dispose();
+                m_QvgaImage?.Dispose();
             }
             catch
             { }

@@ -41,9 +41,10 @@ namespace SolvoMex.Shared.Windows
             set
             {
                 // The old font is freed before the new one is stored, so the caller hands
-                // ownership of the value to this control. Assigning the same instance again keeps
-                // it alive.
-                if (Font != null && Font != value)
+                // ownership of the value to this control. Only a font set on this control is its
+                // own: the shared default and a parent's font stay alive for the other controls, as
+                // does the same instance assigned again.
+                if (FontProperty.IsSetOn(this) && Font != null && Font != value)
                 {
                     Font.Dispose();
                 }
@@ -103,9 +104,11 @@ namespace SolvoMex.Shared.Windows
             // runs.
             Disposing = true;
             // Any failure while freeing the font is ignored, so Dispose always returns normally.
+            // The finalizer frees nothing: the property may only be read on the control's own
+            // thread, and the font finalizes itself.
             try
             {
-                if (Font != null)
+                if (disposing && FontProperty.IsSetOn(this) && Font != null)
                 {
                     Font.Dispose();
                 }

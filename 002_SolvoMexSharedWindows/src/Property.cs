@@ -20,6 +20,13 @@ namespace SolvoMex.Shared.Windows
                 o.SetValue(m_Property, value);
             }
         }
+        /// <summary>
+        /// Whether the value was set on o itself, rather than taken from the default or a parent.
+        /// </summary>
+        public bool IsSetOn(DependencyObject o)
+        {
+            return o.ReadLocalValue(m_Property) != DependencyProperty.UnsetValue;
+        }
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ namespace SolvoMex.Audio
         protected override void OnStartup(StartupEventArgs e)
         {
             // Exit is wired before the applet exists.
-            Application.Current.Exit += new ExitEventHandler(Current_Exit);
+            Application.Current.Exit += Current_Exit;
             Applet = new AudioApplet();
         }
 

@@ -103,8 +103,8 @@ namespace SolvoMex.Audio
             // Subscribed only after Connect succeeds.
             Applet.ConnectionLost += m_ShutdownAppletHandler;
 
-            (Applet.Devices as DefaultDeviceCollection).Qvga.AppletPriority = IdlePriority;
-            (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.AppletPriority = IdlePriority;
+            Applet.Devices.Qvga.AppletPriority = IdlePriority;
+            Applet.Devices.BlackAndWhite.AppletPriority = IdlePriority;
 
             m_AudioDevice.AudioEndpointVolume.OnVolumeNotification += m_AudioEndPointVolumeNotificationHandler;
 
@@ -153,17 +153,17 @@ namespace SolvoMex.Audio
                     return;
                 }
 
-                (Applet.Devices as DefaultDeviceCollection).Qvga.ForegroundApplet = false;
-                (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.ForegroundApplet = false;
+                Applet.Devices.Qvga.ForegroundApplet = false;
+                Applet.Devices.BlackAndWhite.ForegroundApplet = false;
 
-                (Applet.Devices as DefaultDeviceCollection).Qvga.AppletPriority = IdlePriority;
-                (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.AppletPriority = IdlePriority;
+                Applet.Devices.Qvga.AppletPriority = IdlePriority;
+                Applet.Devices.BlackAndWhite.AppletPriority = IdlePriority;
 
                 // Each screen is sent on its own, so a failure on one doesn't keep the other from
                 // updating or the timer from stopping.
                 try
                 {
-                    (Applet.Devices as DefaultDeviceCollection).Qvga.Update(m_QvgaImage);
+                    Applet.Devices.Qvga.Update(m_QvgaImage);
                 }
                 catch
                 {
@@ -171,7 +171,7 @@ namespace SolvoMex.Audio
 
                 try
                 {
-                    (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.Update(m_BwImage);
+                    Applet.Devices.BlackAndWhite.Update(m_BwImage);
                 }
                 catch
                 {
@@ -188,24 +188,24 @@ namespace SolvoMex.Audio
             // lock.
             lock (SyncRoot)
             {
-                (Applet.Devices as DefaultDeviceCollection).Qvga.ForegroundApplet = true;
-                (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.ForegroundApplet = true;
+                Applet.Devices.Qvga.ForegroundApplet = true;
+                Applet.Devices.BlackAndWhite.ForegroundApplet = true;
 
-                (Applet.Devices as DefaultDeviceCollection).Qvga.AppletPriority = AlertPriority;
-                (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.AppletPriority = AlertPriority;
+                Applet.Devices.Qvga.AppletPriority = AlertPriority;
+                Applet.Devices.BlackAndWhite.AppletPriority = AlertPriority;
 
                 UpdateBitmaps();
 
                 try
                 {
-                    (Applet.Devices as DefaultDeviceCollection).Qvga.Update(m_QvgaImage);
+                    Applet.Devices.Qvga.Update(m_QvgaImage);
                 }
                 catch
                 { }
 
                 try
                 {
-                    (Applet.Devices as DefaultDeviceCollection).BlackAndWhite.Update(m_BwImage);
+                    Applet.Devices.BlackAndWhite.Update(m_BwImage);
                 }
                 catch
                 { }              

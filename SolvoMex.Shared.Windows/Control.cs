@@ -18,18 +18,18 @@ namespace SolvoMex.Shared.Windows
         /// Inherits lets child elements take this font, width and height unless they set their own.
         /// Width and height both start at 1.
         /// </summary>
-        public static readonly Property<Font> FontProperty = (Property<Font>)(PropertyBase)new Property<ContentControl, Font>(
+        public static readonly Property<Font> FontProperty = new Property<ContentControl, Font>(
             (c => c.Font),
             new FrameworkPropertyMetadata(new Font("monospace", 12, System.Drawing.FontStyle.Bold), FrameworkPropertyMetadataOptions.Inherits)
-        ) { };
-        public static readonly Property<int> WidthProperty = (Property<int>)(PropertyBase)new Property<ContentControl, int>(
+        );
+        public static readonly Property<int> WidthProperty = new Property<ContentControl, int>(
             (c => c.Width),
-            new FrameworkPropertyMetadata((int)1, FrameworkPropertyMetadataOptions.Inherits)
-        ) { };
-        public static readonly Property<int> HeightProperty = (Property<int>)(PropertyBase)new Property<ContentControl, int>(
+            new FrameworkPropertyMetadata(1, FrameworkPropertyMetadataOptions.Inherits)
+        );
+        public static readonly Property<int> HeightProperty = new Property<ContentControl, int>(
             (c => c.Height),
-            new FrameworkPropertyMetadata((int)1, FrameworkPropertyMetadataOptions.Inherits)
-        ) { };
+            new FrameworkPropertyMetadata(1, FrameworkPropertyMetadataOptions.Inherits)
+        );
         #endregion
         #region "Accessors"
         public Font Font
